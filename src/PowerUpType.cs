@@ -1,0 +1,1 @@
+public enum PowerUpType { None, Health, Invincible }
