@@ -83,8 +83,8 @@ public class GameManager : MonoBehaviour
         while (!isGameOver)
         {
             yield return new WaitForSeconds(0.01f);
-            // Spawns are set up with the currLevel taken before OnLevelChange runs, so each branch
-            // passes the previous level number (the first branch passes -1).
+            // OnLevelChange raises currLevel first, so each branch passes the new level number
+            // (the first branch passes 0).
             if (totalSeconds < levelTime[0] && currLevel != 0)
             {
                 OnLevelChange(currLevel);
@@ -209,9 +209,6 @@ public class GameManager : MonoBehaviour
                 Debug.Log("GGGGGGGGGGAME OVERRRRRRRRRRR");
                 GameOver();
             }
-            // This counter rises on every change that gets through, damage included, not only on
-            // health pickups.
-            powerupsCollected[0] += 1;
             UpdateLivesUI(currLives);
         }
     }
@@ -265,11 +262,11 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The time argument is not used; invincibility always ends after 3 seconds.
+    /// Invincibility ends after the given seconds.
     /// </summary>
     IEnumerator PowerupTimer(float time)
     {
-        yield return new WaitForSeconds(3.0f);
+        yield return new WaitForSeconds(time);
         isplayerInvincible = false;
         GameObject invincibleObj = health_bar.transform.Find("invincible_health").gameObject;
         if (invincibleObj != null)

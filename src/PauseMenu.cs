@@ -38,12 +38,13 @@ public class PauseMenu : StartMenu
         UpdateVolume();
         if (controlsButton != null)
         {
-            // This runs every frame, so another listener is added each frame and one click can
-            // fire the handler many times.
+            // Runs every frame; removing the listener first keeps exactly one.
+            controlsButton.onClick.RemoveListener(OnClickControls);
             controlsButton.onClick.AddListener(OnClickControls);
         }
         if (returnCtrlButton != null)
         {
+            returnCtrlButton.onClick.RemoveListener(OnReturnControls);
             returnCtrlButton.onClick.AddListener(OnReturnControls);
         }
 

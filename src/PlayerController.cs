@@ -50,13 +50,15 @@ public class PlayerController : MonoBehaviour
     {
         if (other.CompareTag("Powerup"))
         {
-            // The branch follows currPowerUp on the player, not the type of the object touched;
-            // with None the pickup is destroyed with no effect.
+            // The potion touched decides the effect.
+            currPowerUp = other.GetComponent<Powerup>().powerUpType;
+            hasPowerup = true;
             if (currPowerUp == PowerUpType.Health)
             {
                 playerAudioSource.clip = powerupPickupSound[0];
                 playerAudioSource.Play();
                 GameManager.instance.LivesUpdate(1);
+                GameManager.instance.powerupsCollected[0] += 1;
 
             }
             else if (currPowerUp == PowerUpType.Invincible)

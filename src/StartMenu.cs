@@ -124,7 +124,7 @@ public class StartMenu : MonoBehaviour
         string a = "Total Coins Collected: " + EternalScript.eternalInstance.stats[0].ToString();
         string b = "Total Powerups Collected: " + EternalScript.eternalInstance.stats[1].ToString();
         string c = "Maximum Level: " + EternalScript.eternalInstance.stats[2].ToString();
-        string f = "Total Books Collected: " + EternalScript.eternalInstance.stats[3].ToString();
+        string f = "Total Books Collected: " + EternalScript.eternalInstance.stats[4].ToString();
         string z = "Time Played: " + EternalScript.eternalInstance.timePlayed.ToString() + " hrs ";
 
         viewstats.text = a + "\n" + b + "\n" + f + "\n" + c + "\n" + z;
