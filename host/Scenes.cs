@@ -165,7 +165,7 @@ public static class Scenes
         canvas.AddComponent<AudioSource>();
         end.clickButtonAudio = new AudioClip("click");
         end.statsText = Text(t, "statsText");
-        Text(t, "notif_banner", "New lore page unlocked!").gameObject.AddComponent<Animator>();
+        Make("notif_banner", t).AddComponent<Animator>();
         Button(t, "Exit", end.OnClickExit);
         Button(t, "Menu", end.BackToMenu);
     }

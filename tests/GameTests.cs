@@ -90,7 +90,10 @@ public class GameTests : HostTest
         Run("wait 1.5");
         Assert.Equal(15, ground[3].GetComponent<MoveForward>().moveSpeed);
         Assert.False(GameManager.instance.bosswaveText.gameObject.activeSelf);
-        Run("wait 120");
+        Run("wait 3");
+        Assert.Contains(Engine.objects, o => o.name == "mineSweeper(Clone)" && o.transform.position.x == player.position.x);
+        Assert.NotNull(GameObject.Find("invincible_potion(Clone)"));
+        Run("wait 117");
         Assert.Null(GameObject.Find("boss(Clone)"));
     }
 
