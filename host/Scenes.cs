@@ -162,6 +162,8 @@ public static class Scenes
         GameObject canvas = Make("EndCanvas");
         Transform t = canvas.transform;
         EndScene end = canvas.AddComponent<EndScene>();
+        // The end scene has no pause panel, so Escape is kept from pausing it.
+        typeof(PauseMenu).GetField("cantUnPause", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(end, true);
         canvas.AddComponent<AudioSource>();
         end.clickButtonAudio = new AudioClip("click");
         end.statsText = Text(t, "statsText");

@@ -29,6 +29,7 @@ public class GameManager : MonoBehaviour
     public TextMeshProUGUI bosswaveText;
 
     public Coroutine bossCoroutine;
+    private Coroutine powerupCoroutine;
 
 
     public TextMeshProUGUI statsText;
@@ -258,7 +259,12 @@ public class GameManager : MonoBehaviour
         }
         powerupsCollected[1] += 1;
         invText.SetActive(true);
-        StartCoroutine(PowerupTimer(10));
+        // A new potion restarts the timer instead of ending with the earlier one.
+        if (powerupCoroutine != null)
+        {
+            StopCoroutine(powerupCoroutine);
+        }
+        powerupCoroutine = StartCoroutine(PowerupTimer(10));
     }
 
     /// <summary>

@@ -181,7 +181,12 @@ public class StartMenu : MonoBehaviour
     public virtual void OnClickExit()
     {
         OnClickAnyButton();
-        StartCoroutine(EternalScript.eternalInstance.delayCoroutine(3));
+        StartCoroutine(QuitAfterDelay());
+    }
+
+    IEnumerator QuitAfterDelay()
+    {
+        yield return StartCoroutine(EternalScript.eternalInstance.delayCoroutine(3));
         Application.Quit();
     }
 
@@ -292,6 +297,8 @@ public class StartMenu : MonoBehaviour
     {
         OnClickAnyButton();
         SetStats(idx);
+        // SetStats loads the viewed save; the newest one is loaded back so play goes on from it.
+        EternalScript.eternalInstance.LoadDataInFile(2);
         isViewingStats = true;
         GameObject vhsObj = transform.Find("StatsPage").gameObject;
         vhsObj.SetActive(true);

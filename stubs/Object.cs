@@ -214,6 +214,7 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator body;
         internal double resumeAt;
+        internal Coroutine waitFor;
     }
 
     class Invocation

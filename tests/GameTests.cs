@@ -143,7 +143,7 @@ public class GameTests : HostTest
         Run("wait 0.02");
         Assert.Contains("Total Books Collected: 1\n", Text("statsText"));
         Assert.True(Find<Animator>("notif_banner").values["isNotif"]);
-        Run("click EndCanvas/Exit");
+        Run("key Escape", "click EndCanvas/Exit", "wait 3");
         Assert.True(Engine.quit);
         Assert.Contains("\"stats\":[0,0,0,30,0]", File.ReadAllText(Path.Combine(folder, "savefile2.json")));
     }

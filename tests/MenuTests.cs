@@ -75,6 +75,7 @@ public class MenuTests : HostTest
         Assert.Equal(("2026-01-02 10:00:00", "2026-02-03 12:00:00"), (Text("datecreatedSave1"), Text("datecreatedSave2")));
         Run("click StartMenuCanvas/ViewHighScore/ViewStats1");
         Assert.Equal("Total Coins Collected: 11\nTotal Powerups Collected: 3\nTotal Books Collected: 7\nMaximum Level: 2\nTime Played: 1 hrs ", Text("viewstats"));
+        Assert.Equal(60, EternalScript.eternalInstance.stats[4]);
         Run("click StartMenuCanvas/StatsPage/Back", "click StartMenuCanvas/ViewHighScore/ViewStats2");
         Assert.StartsWith("Total Coins Collected: 20\nTotal Powerups Collected: 5\nTotal Books Collected: 60", Text("viewstats"));
     }
@@ -115,7 +116,7 @@ public class MenuTests : HostTest
         Run("click StartMenuCanvas/AboutMeButton", "click StartMenuCanvas/AboutMe/Twitter", "click StartMenuCanvas/AboutMe/Youtube", "click StartMenuCanvas/AboutMe/Linkedin", "click StartMenuCanvas/AboutMeButton");
         Assert.Null(GameObject.Find("AboutMe"));
         Assert.Equal(3, output.ToString().Split('\n').Count(l => l.StartsWith("OpenURL: https://")));
-        Run("click StartMenuCanvas/ExitButton");
+        Run("click StartMenuCanvas/ExitButton", "wait 3");
         Assert.True(Engine.quit);
     }
 
