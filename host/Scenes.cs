@@ -163,7 +163,7 @@ public static class Scenes
         Transform t = canvas.transform;
         EndScene end = canvas.AddComponent<EndScene>();
         // The end scene has no pause panel, so Escape is kept from pausing it.
-        typeof(PauseMenu).GetField("cantUnPause", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(end, true);
+        Set(end, "cantUnPause", true);
         canvas.AddComponent<AudioSource>();
         end.clickButtonAudio = new AudioClip("click");
         end.statsText = Text(t, "statsText");
@@ -261,10 +261,15 @@ public static class Scenes
     }
 
     /// <summary>
-    /// Sets a serialized field as the inspector does, private ones too.
+    /// Sets a serialized field as the inspector does, private ones of base classes too.
     /// </summary>
     static void Set(object target, string field, object value)
     {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        FieldInfo info = null;
+        for (Type type = target.GetType(); info == null; type = type.BaseType)
+        {
+            info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        }
+        info.SetValue(target, value);
     }
 }
