@@ -80,8 +80,7 @@ public class StartMenu : MonoBehaviour
         {
             AudioSource aud = mainMusic.GetComponent<AudioSource>();
             // Fades out a leftover "Music" object over 2.2 s if one exists.
-            IEnumerator coordt = EternalScript.FadeOut(aud, 2.2f);
-            StartCoroutine(coordt);
+            StartCoroutine(EternalScript.FadeOut(aud, 2.2f));
         }
     }
 
@@ -121,13 +120,13 @@ public class StartMenu : MonoBehaviour
             }
         }
 
-        string a = "Total Coins Collected: " + EternalScript.eternalInstance.stats[0].ToString();
-        string b = "Total Powerups Collected: " + EternalScript.eternalInstance.stats[1].ToString();
-        string c = "Maximum Level: " + EternalScript.eternalInstance.stats[2].ToString();
-        string f = "Total Books Collected: " + EternalScript.eternalInstance.stats[4].ToString();
-        string z = "Time Played: " + EternalScript.eternalInstance.timePlayed.ToString() + " hrs ";
+        string scoreText = "Total Coins Collected: " + EternalScript.eternalInstance.stats[0].ToString();
+        string powerupsText = "Total Powerups Collected: " + EternalScript.eternalInstance.stats[1].ToString();
+        string levelText = "Maximum Level: " + EternalScript.eternalInstance.stats[2].ToString();
+        string booksScoreText = "Total Books Collected: " + EternalScript.eternalInstance.stats[4].ToString();
+        string timePlayedText = "Time Played: " + EternalScript.eternalInstance.timePlayed.ToString() + " hrs ";
 
-        viewstats.text = a + "\n" + b + "\n" + f + "\n" + c + "\n" + z;
+        viewstats.text = scoreText + "\n" + powerupsText + "\n" + booksScoreText + "\n" + levelText + "\n" + timePlayedText;
     }
 
     public void IntialiseSettings()
