@@ -35,14 +35,14 @@ public class LoadingScene : MonoBehaviour
         disclaimerObj.SetActive(false);
         LoadingObj.SetActive(true);
 
-        GameObject loadingText = LoadingObj.transform.Find("loading_bar").gameObject;
+        GameObject loadingBar = LoadingObj.transform.Find("loading_bar").gameObject;
 
 
         for (int i = 0; i <= 6; i += 2)
         {
 
 
-            loadingText.transform.localScale = new Vector3(i, loadingText.transform.localScale.y, loadingText.transform.localScale.z);
+            loadingBar.transform.localScale = new Vector3(i, loadingBar.transform.localScale.y, loadingBar.transform.localScale.z);
             yield return new WaitForSeconds(1.5f);
         }
 

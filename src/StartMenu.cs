@@ -199,7 +199,7 @@ public class StartMenu : MonoBehaviour
     IEnumerator LoadingScreen()
     {
         loadingObj.SetActive(true);
-        GameObject loadingText = loadingObj.transform.Find("loading_bar").gameObject;
+        GameObject loadingBar = loadingObj.transform.Find("loading_bar").gameObject;
         TextMeshProUGUI tips_text = loadingObj.transform.Find("tips_text").gameObject.GetComponent<TextMeshProUGUI>();
 
         // Random.Range(1, 10) yields 1 to 9, so the first tip shows for 1 to 4, a 4 in 9 chance.
@@ -216,7 +216,7 @@ public class StartMenu : MonoBehaviour
         // the scene loads.
         for (int i = 0; i <= 6; i = i + 2)
         {
-            loadingText.transform.localScale = new Vector3(i, loadingText.transform.localScale.y, loadingText.transform.localScale.z);
+            loadingBar.transform.localScale = new Vector3(i, loadingBar.transform.localScale.y, loadingBar.transform.localScale.z);
             yield return new WaitForSeconds(1.5f);
         }
         SceneManager.LoadScene(mainSceneIdx);
@@ -299,16 +299,16 @@ public class StartMenu : MonoBehaviour
         // SetStats loads the viewed save; the newest one is loaded back so play goes on from it.
         EternalScript.eternalInstance.LoadDataInFile(2);
         isViewingStats = true;
-        GameObject vhsObj = transform.Find("StatsPage").gameObject;
-        vhsObj.SetActive(true);
+        GameObject statsPageObj = transform.Find("StatsPage").gameObject;
+        statsPageObj.SetActive(true);
     }
 
     public void OnReturnViewStats()
     {
         OnClickAnyButton();
         isViewingStats = false;
-        GameObject vhsObj = transform.Find("StatsPage").gameObject;
-        vhsObj.SetActive(false);
+        GameObject statsPageObj = transform.Find("StatsPage").gameObject;
+        statsPageObj.SetActive(false);
     }
 
     public void OnClickAboutMe()
@@ -343,17 +343,17 @@ public class StartMenu : MonoBehaviour
 
     public void ShowLore()
     {
-        GameObject ctrlObj = transform.Find("Lore").gameObject;
+        GameObject loreObj = transform.Find("Lore").gameObject;
         OnClickAnyButton();
-        ctrlObj.SetActive(true);
+        loreObj.SetActive(true);
         UpdateLore(EternalScript.eternalInstance.stats[4]);
     }
 
     public void HideLore()
     {
-        GameObject ctrlObj = transform.Find("Lore").gameObject;
+        GameObject loreObj = transform.Find("Lore").gameObject;
         OnClickAnyButton();
-        ctrlObj.SetActive(false);
+        loreObj.SetActive(false);
     }
 
     /// <summary>
