@@ -313,16 +313,15 @@ public class GameManager : MonoBehaviour
         LivesUpdate(currLives);
 
         bosswaveText.gameObject.SetActive(true);
-        BackgroundManager backManagerScript = GameObject.Find("Background_").GetComponent<BackgroundManager>();
 
         if (bgManagerScript != null)
         {
             // Stops background element 3 for the boss intro; BossIntialize sets it moving again
             // after the delay.
-            MoveForward getMovForScript = backManagerScript.bgObjects[3].GetComponent<MoveForward>();
-            if (getMovForScript != null)
+            MoveForward moveForwardScript = bgManagerScript.bgObjects[3].GetComponent<MoveForward>();
+            if (moveForwardScript != null)
             {
-                getMovForScript.moveSpeed = 0;
+                moveForwardScript.moveSpeed = 0;
             }
         }
 
@@ -335,14 +334,13 @@ public class GameManager : MonoBehaviour
     {
         yield return new WaitForSeconds(time);
         bosswaveText.gameObject.SetActive(false);
-        BackgroundManager backManagerScript = GameObject.Find("Background_").GetComponent<BackgroundManager>();
 
         if (bgManagerScript != null)
         {
-            MoveForward getMovForScript = backManagerScript.bgObjects[3].GetComponent<MoveForward>();
-            if (getMovForScript != null)
+            MoveForward moveForwardScript = bgManagerScript.bgObjects[3].GetComponent<MoveForward>();
+            if (moveForwardScript != null)
             {
-                getMovForScript.moveSpeed = 15;
+                moveForwardScript.moveSpeed = 15;
             }
         }
     }
