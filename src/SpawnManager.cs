@@ -35,16 +35,16 @@ public class SpawnManager : MonoBehaviour
     {
         Vector3 spawnPos = new Vector3(-0.5f, 2.5f, -2);
         // Minions start after 2 s and repeat every 1 s, special minions every 4 s, and potions
-        // start after 5 s and repeat every 10 s. All of them run until newBossWave ends the wave
+        // start after 5 s and repeat every 10 s. All of them run until EndBossWave ends the wave
         // after bossWaveTime (120 s).
         bossObj = Instantiate(bossPrefab, spawnPos, bossPrefab.transform.rotation);
         InvokeRepeating("SpawnBossMinions", 2, 1);
         InvokeRepeating("SpawnSpecialMinions", 2, 4);
         InvokeRepeating("SpawnInvPotion", 5, 10);
-        StartCoroutine(newBossWave(bossWaveTime));
+        StartCoroutine(EndBossWave(bossWaveTime));
     }
 
-    IEnumerator newBossWave(float time)
+    IEnumerator EndBossWave(float time)
     {
         yield return new WaitForSeconds(time);
         // A CancelInvoke with no arguments stops every Invoke on this component, not only the
@@ -57,14 +57,14 @@ public class SpawnManager : MonoBehaviour
     {
         // Index 2 is used only if that prefab is named "mineSweeper"; otherwise nothing spawns.
         // enemyPrefabs needs at least three entries or this indexing throws.
-        int animalIndex = 2;
-        if (enemyPrefabs[animalIndex] != null)
+        int enemyIndex = 2;
+        if (enemyPrefabs[enemyIndex] != null)
         {
-            if (enemyPrefabs[animalIndex].name == "mineSweeper")
+            if (enemyPrefabs[enemyIndex].name == "mineSweeper")
             {
                 // Spawns at the player's current x, so this minion starts in the player's lane.
                 Vector3 spawnPos = new Vector3(playerScript.transform.position.x, 2.5f, -6);
-                MoveForward moveScript = Instantiate(enemyPrefabs[animalIndex], spawnPos, enemyPrefabs[animalIndex].transform.rotation).GetComponent<MoveForward>();
+                MoveForward moveScript = Instantiate(enemyPrefabs[enemyIndex], spawnPos, enemyPrefabs[enemyIndex].transform.rotation).GetComponent<MoveForward>();
                 if (moveScript != null)
                 {
                     moveScript.moveSpeed = 38;
@@ -76,12 +76,12 @@ public class SpawnManager : MonoBehaviour
 
     public void SpawnBossMinions()
     {
-        int animalIndex = 2;
-        if (enemyPrefabs[animalIndex] != null)
+        int enemyIndex = 2;
+        if (enemyPrefabs[enemyIndex] != null)
         {
-            if (enemyPrefabs[animalIndex].name == "mineSweeper")
+            if (enemyPrefabs[enemyIndex].name == "mineSweeper")
             {
-                MoveForward moveScript = Instantiate(enemyPrefabs[animalIndex], GenerateRandomPosX(), enemyPrefabs[animalIndex].transform.rotation).GetComponent<MoveForward>();
+                MoveForward moveScript = Instantiate(enemyPrefabs[enemyIndex], GenerateRandomPosX(), enemyPrefabs[enemyIndex].transform.rotation).GetComponent<MoveForward>();
                 if (moveScript != null)
                 {
                     moveScript.moveSpeed = 35;
@@ -119,10 +119,10 @@ public class SpawnManager : MonoBehaviour
     {
         // get the enemy spawn index
 
-        int animalIndex = GameManager.instance.maxSpawnIdx[0];
+        int enemyIndex = GameManager.instance.maxSpawnIdx[0];
         // Random.Range with ints excludes the maximum, so the +1 makes maxSpawnIdx inclusive. For
         // example, 2 picks 0, 1 or 2, so it must stay below enemyPrefabs.Length.
-        int r = Random.Range(0, animalIndex + 1);
+        int r = Random.Range(0, enemyIndex + 1);
 
         Instantiate(enemyPrefabs[r], GenerateRandomPosX(), enemyPrefabs[r].transform.rotation);
     }
@@ -134,10 +134,10 @@ public class SpawnManager : MonoBehaviour
 
         // This sets rightSpeed on the shared prefab, not on a clone. It must run before
         // Instantiate so the copy gets it; left spawns use +10 and right spawns use -10.
-        MoveRight scpt = enemyPrefabsHoriz[enemyPrefabIdx].GetComponent<MoveRight>();
-        if (scpt != null)
+        MoveRight moveRightScript = enemyPrefabsHoriz[enemyPrefabIdx].GetComponent<MoveRight>();
+        if (moveRightScript != null)
         {
-            scpt.rightSpeed = 10;
+            moveRightScript.rightSpeed = 10;
         }
         Instantiate(enemyPrefabsHoriz[enemyPrefabIdx], spawnPos, enemyPrefabsHoriz[enemyPrefabIdx].transform.rotation);
     }
@@ -147,10 +147,10 @@ public class SpawnManager : MonoBehaviour
         int enemyPrefabIdx = Random.Range(0, enemyPrefabsHoriz.Length);
         Vector3 spawnPos = new Vector3(20, 2.5f, playerScript.transform.position.z);
 
-        MoveRight scpt = enemyPrefabsHoriz[enemyPrefabIdx].GetComponent<MoveRight>();
-        if (scpt != null)
+        MoveRight moveRightScript = enemyPrefabsHoriz[enemyPrefabIdx].GetComponent<MoveRight>();
+        if (moveRightScript != null)
         {
-            scpt.rightSpeed = -10;
+            moveRightScript.rightSpeed = -10;
         }
 
         Instantiate(enemyPrefabsHoriz[enemyPrefabIdx], spawnPos, enemyPrefabsHoriz[enemyPrefabIdx].transform.rotation);
