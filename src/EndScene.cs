@@ -25,14 +25,14 @@ public class EndScene : PauseMenu
 
     }
 
-    public void StatsUpdate(int score, int lives, int level, int booksScore, float timeplayed)
+    public void StatsUpdate(int score, int powerups, int level, int booksScore, float timeplayed)
     {
         string scoreText_ = "Total Maps Collected: " + score.ToString();
         string booksScoreText = "Total Books Collected: " + booksScore.ToString();
-        string livesText = "Total Powerups Collected: " + lives.ToString();
+        string powerupsText = "Total Powerups Collected: " + powerups.ToString();
         string levelText = "Maximum Level: " + level.ToString();
         string timePlayedText = "Time Played: " + timeplayed.ToString() + " hrs ";
-        statsText.text = scoreText_ + "\n" + livesText + "\n" + booksScoreText + "\n" + levelText + "\n" + timePlayedText;
+        statsText.text = scoreText_ + "\n" + powerupsText + "\n" + booksScoreText + "\n" + levelText + "\n" + timePlayedText;
     }
 
     /// <summary>
