@@ -158,7 +158,7 @@ public class PlayerController : MonoBehaviour
         }
         else
         {
-            playerSpeedH = speedFactor * EternalScript.eternalInstance.movSensi; ;
+            playerSpeedH = speedFactor * EternalScript.eternalInstance.movSensi;
             playerSpeedV = 5.0f * EternalScript.eternalInstance.movSensi;
             // The horizontal input goes into the local y component; this depends on the player's
             // rotation to map onto the lane.
